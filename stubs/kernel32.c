@@ -70,7 +70,7 @@ int GetPrivateProfileStringA(const char *sec, const char *key, const char *def, 
             if (in && t == 2 && same(name, nlen, key)) break;
         } else if ((t == 1 && !sec) || (t == 2 && in)) {
             if (pos + nlen + 2 > size) { /* the list does not fit: it is cut */
-                memcpy(buf + pos, name, size - 2 - pos);
+                if (pos < size - 2) memcpy(buf + pos, name, size - 2 - pos);
                 pos = size - 2;
                 buf[pos + 1] = 0;
                 break;
