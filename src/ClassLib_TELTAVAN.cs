@@ -146,11 +146,11 @@ namespace MyClassLib_teltavan
             // The source folder itself is recreated under targetPath, as targetPath\Name, not just
             // its contents.
             str_targetPath = Path.Combine(targetPath, di.Name);
+            //目标目录不存在则创建
+            if (!Directory.Exists(str_targetPath))
+                Directory.CreateDirectory(str_targetPath);
             foreach (FileInfo file in di.GetFiles())
             {
-                //目标目录不存在则创建
-                if (!Directory.Exists(str_targetPath))
-                    Directory.CreateDirectory(str_targetPath);
                 string fileDest = Path.Combine(str_targetPath, file.Name);
                 // Existing files are deleted first because File.Copy without overwrite throws when
                 // the destination exists.

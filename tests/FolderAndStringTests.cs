@@ -31,14 +31,16 @@ public class FolderAndStringTests : IDisposable
     }
 
     [Fact]
-    public void CopyFolder_RecreatesSourceByNameAndReplacesExistingFiles()
+    public void CopyFolder_RecreatesSourceByNameWithEmptyFoldersAndReplacesExistingFiles()
     {
         Write("src/a.txt", "new");
         Write("src/sub/deep/b.txt", "b");
+        Directory.CreateDirectory(Path.Combine(dir, "src/empty"));
         string old = Write("out/src/a.txt", "old");
         ClassLib_TELTAVAN.CopyFolder(Path.Combine(dir, "src"), Path.Combine(dir, "out"));
         Assert.Equal("new", File.ReadAllText(old));
         Assert.Equal("b", File.ReadAllText(Path.Combine(dir, "out/src/sub/deep/b.txt")));
+        Assert.True(Directory.Exists(Path.Combine(dir, "out/src/empty")));
     }
 
     [Fact]
