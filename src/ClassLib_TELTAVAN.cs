@@ -15,7 +15,7 @@ namespace MyClassLib_teltavan
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string mpAppName, string mpKeyName, string mpDefault, string mpFileName);
+        private static extern long WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
         [DllImport("Kernel32")]     //返回取得字符串缓冲区的长度
         private static extern int GetPrivateProfileSectionNamesA(byte[] buffer, int iLen, string fileName);
         [DllImport("Kernel32")]     //返回取得字符串缓冲区的长度
