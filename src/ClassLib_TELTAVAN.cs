@@ -31,17 +31,13 @@ namespace MyClassLib_teltavan
         /// <returns>返回ini文件中指定的Value值，如果值不存在，将返回"读取不到值"。</returns>
         public static string ReadeValueFromINI(string SectionName, string KeyName, string filePath)
         {
-            string strValue = "";    // 用于存储返回的指定的Value的值
-            int iRet;
             // Values longer than 65534 characters come back truncated, since one place is kept for
             // the ending zero.
             StringBuilder temp = new StringBuilder(65535);
             // When the key or section is absent, the text "读取不到值" is returned instead of an empty
             // string. Callers have to compare against that text to detect a missing value.
-            iRet = GetPrivateProfileString(SectionName, KeyName, "读取不到值", temp, 65535, filePath);
-            strValue = temp.ToString();
-
-            return strValue;
+            GetPrivateProfileString(SectionName, KeyName, "读取不到值", temp, 65535, filePath);
+            return temp.ToString();
         }
         /// <summary>
         ///  向ini文件写入相应的值
