@@ -36,7 +36,7 @@ namespace MyClassLib_teltavan
             StringBuilder temp = new StringBuilder(65535);
             // When the key or section is absent, the text "读取不到值" is returned instead of an empty
             // string. Callers have to compare against that text to detect a missing value.
-            GetPrivateProfileString(SectionName, KeyName, "读取不到值", temp, 65535, filePath);
+            GetPrivateProfileString(SectionName, KeyName, "读取不到值", temp, temp.Capacity, filePath);
             return temp.ToString();
         }
         /// <summary>
