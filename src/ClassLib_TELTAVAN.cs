@@ -119,7 +119,7 @@ namespace MyClassLib_teltavan
         /// </summary>
         public static void GetFilesListOfFolder(string str_path, bool b_Sub, List<FileInfo> l_files)
         {
-            System.IO.DirectoryInfo di = new DirectoryInfo(str_path);
+            DirectoryInfo di = new DirectoryInfo(str_path);
             // Results are appended to l_files, so the caller owns the list and must clear it
             // between calls.
             foreach (FileInfo file in di.GetFiles())
@@ -138,7 +138,7 @@ namespace MyClassLib_teltavan
         public static void CopyFolder(string sourceFolder, string targetPath)
         {
             string str_targetPath = "";
-            System.IO.DirectoryInfo di = new DirectoryInfo(sourceFolder);
+            DirectoryInfo di = new DirectoryInfo(sourceFolder);
             // The source folder itself is recreated under targetPath, as targetPath\Name, not just
             // its contents.
             str_targetPath = Path.Combine(targetPath, di.Name);
