@@ -167,9 +167,9 @@ namespace MyClassLib_teltavan
             // When the pattern contains capture groups, the captured text is also included in the
             // result. Empty strings appear wherever matches sit next to each other or at the ends.
             string[] tempArray = Regex.Split(str_source, str_patternRegx);
-            foreach (string i in tempArray)
+            foreach (string s in tempArray)
             {
-                strings.Add(i);
+                strings.Add(s);
             }
             return strings;
         }
